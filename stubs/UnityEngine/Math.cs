@@ -8,11 +8,7 @@ namespace UnityEngine
 	{
 		public float x, y;
 
-		public Vector2 (float argX, float argY)
-		{
-			x = argX;
-			y = argY;
-		}
+		public Vector2 (float argX, float argY) => (x, y) = (argX, argY);
 
 		public static Vector2 operator + (Vector2 argA, Vector2 argB) => new Vector2 (argA.x + argB.x, argA.y + argB.y);
 
@@ -23,12 +19,7 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 
-		public Vector3 (float argX, float argY, float argZ)
-		{
-			x = argX;
-			y = argY;
-			z = argZ;
-		}
+		public Vector3 (float argX, float argY, float argZ) => (x, y, z) = (argX, argY, argZ);
 
 		public static Vector3 up => new Vector3 (0, 1, 0);
 
@@ -63,10 +54,7 @@ namespace UnityEngine
 	{
 		N.Quaternion _q;
 
-		Quaternion (N.Quaternion argQ)
-		{
-			_q = argQ;
-		}
+		Quaternion (N.Quaternion argQ) => _q = argQ;
 
 		public static Quaternion identity => new Quaternion (N.Quaternion.Identity);
 

@@ -20,7 +20,6 @@ namespace UnityEngine
 		{
 			GameObject source = ((Component)argOriginal).gameObject;
 			GameObject copy = new GameObject ();
-			copy.name = source.name;
 			copy.layer = source.layer;
 			copy.transform.localScale = source.transform.localScale;
 			copy.transform.position = argPosition;
