@@ -106,21 +106,23 @@ public class RaceTests
 	public void StarsLieOnTheUpperHalfOfTheirSphere ()
 	{
 		Build (0, 0);
-		Race.Run (0.02f);
 		Stars stars = Race.Find<Stars> ();
+		stars.transform.position = new Vector3 (100, 0, 0);
+		Race.Run (0.02f);
 		Assert.Equal (stars.count, Race.Under (stars).Length);
-		Assert.All (Race.Under (stars), t => Assert.True (t.position.y >= 0 && Math.Abs (t.position.magnitude - stars.radius) < 1e-2f));
+		Assert.All (Race.Under (stars), t => Assert.True (t.position.y >= 0 && Math.Abs ((t.position - stars.transform.position).magnitude - stars.radius) < 1e-2f));
 	}
 
 	[Fact]
 	public void BubblesRiseWrapBelowMaxHeightAndPulseBetweenTheirScales ()
 	{
 		Build (0, 0);
-		Race.Run (0.02f);
 		BubbleGenerator generator = Race.Find<BubbleGenerator> ();
+		generator.transform.position = new Vector3 (0, 100, 0);
+		Race.Run (0.02f);
 		Transform[] bubbles = Race.Under (generator);
 		Assert.Equal (generator.count, bubbles.Length);
-		bubbles[0].position = new Vector3 (0, generator.maxHeight - 0.01f, 0);
+		bubbles[0].position = new Vector3 (0, 100 + generator.maxHeight - 0.01f, 0);
 		float[] y = bubbles.Select (b => b.position.y + generator.speed * PlayerLoop.frameTime).ToArray ();
 		float[] scale = bubbles.Select (b => b.localScale.x).ToArray ();
 		Race.Run (0.02f);

@@ -36,7 +36,7 @@ public class BubbleGenerator : MonoBehaviour
 		for (_i = 0; _i < count; _i++) {
 			_bubbles [_i].transform.position += dy;
 			
-			if (_bubbles [_i].transform.position.y > maxHeight) {
+			if (_bubbles [_i].transform.position.y > transform.position.y + maxHeight) {
 				_bubbles [_i].transform.position -= maxHeight * Vector3.up;
 			}
 		}

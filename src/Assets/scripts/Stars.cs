@@ -22,7 +22,7 @@ public class Stars : MonoBehaviour
 				p = transform.TransformPoint (p);
 				if (p.y >= 0) {
 					Quaternion q = Quaternion.LookRotation (p - transform.position, Random.onUnitSphere);
-					Transform t = (Transform)Instantiate (prefab, p + transform.position, q);
+					Transform t = (Transform)Instantiate (prefab, p, q);
 					t.parent = transform;
 					t.gameObject.layer = gameObject.layer;
 					generated = true;
