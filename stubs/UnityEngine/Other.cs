@@ -93,7 +93,7 @@ namespace UnityEngine
 		internal void Step ()
 		{
 			Vector3 move = velocity * Time.deltaTime;
-			if (!SweepTest (move, out RaycastHit hit, move.magnitude)) {
+			if (!SweepTest (move, out _, move.magnitude)) {
 				transform.position += move;
 			}
 		}
